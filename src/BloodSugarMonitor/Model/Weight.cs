@@ -41,10 +41,8 @@ namespace BloodSugarMonitor.Model
             }
             set
             {
-                // The event is raised before the field changes, so a handler that reads the
-                // property still sees the old value.
-                NotifyPropertyChanged("Id");
                 id = value;
+                NotifyPropertyChanged("Id");
             }
         }
 
@@ -63,8 +61,8 @@ namespace BloodSugarMonitor.Model
             }
             set
             {
-                NotifyPropertyChanged("WeightReading");
                 weightReading = Convert.ToDouble(value);
+                NotifyPropertyChanged("WeightReading");
             }
         }
 
@@ -94,8 +92,8 @@ namespace BloodSugarMonitor.Model
 
             set
             {
-                NotifyPropertyChanged("TimeOfReading");
                 timeOfReading = value;
+                NotifyPropertyChanged("TimeOfReading");
             }
         }
 
