@@ -61,7 +61,7 @@ namespace Microsoft.Phone.Controls
                 NavigationFailed?.Invoke(this, new NavigationFailedEventArgs());
                 return;
             }
-            var type = assembly.GetType(XElement.Load(view).Attribute(XName.Get("Class", "http://schemas.microsoft.com/winfx/2006/xaml")).Value);
+            var type = assembly.GetType(XElement.Load(view).Attribute(XamlLoader.x + "Class").Value);
             var page = (PhoneApplicationPage)Activator.CreateInstance(type);
             if (Content is PhoneApplicationPage current)
                 backStack.Push(current);

@@ -28,7 +28,7 @@ namespace System.Windows.Controls
 
     public class HyperlinkButton : Button { }
 
-    public enum ScrollBarVisibility { Disabled, Auto, Hidden, Visible }
+    public enum ScrollBarVisibility { Disabled, Visible }
 
     public class ScrollViewer : ContentControl
     {

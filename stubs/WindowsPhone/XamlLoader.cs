@@ -11,7 +11,7 @@ namespace System.Windows
 {
     internal static class XamlLoader
     {
-        static readonly XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
+        internal static readonly XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
 
         // Loads element into target, or into a new object when target is null. Events are hooked to
         // component's methods, {Binding P} reads P of data, and x:Name goes to the scope's FindName.
