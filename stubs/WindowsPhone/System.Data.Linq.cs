@@ -79,9 +79,9 @@ namespace System.Data.Linq
         void ITable.Submit()
         {
             var stored = columns.Where(c => c != key).ToArray();
+            var sql = $"INSERT INTO {name} ({string.Join(", ", stored.Select(c => c.Name))}) VALUES ({string.Join(", ", stored.Select((c, i) => "@p" + i))}); SELECT last_insert_rowid()";
             foreach (var entity in inserts)
             {
-                var sql = $"INSERT INTO {name} ({string.Join(", ", stored.Select(c => c.Name))}) VALUES ({string.Join(", ", stored.Select((c, i) => "@p" + i))}); SELECT last_insert_rowid()";
                 context.Execute(sql, c => key.SetValue(entity, Convert.ChangeType(c.ExecuteScalar(), key.PropertyType)), stored.Select(c => c.GetValue(entity)).ToArray());
                 identities[key.GetValue(entity)] = entity;
             }
