@@ -155,6 +155,9 @@ public class WeightMonitorTests
 
         weight.TimeOfReading = "25/12 08:30";
         Assert.Equal("25/12 08:30", weight.TimeOfReading);
+        CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+        weight.TimeOfReading = "13/12/2026 19:41:17";
+        Assert.Equal("13/12 19:41", weight.TimeOfReading);
         Assert.Throws<FormatException>(() => weight.WeightReading = "");
     }
 }

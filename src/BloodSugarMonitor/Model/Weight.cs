@@ -73,11 +73,11 @@ namespace BloodSugarMonitor.Model
         {
             get
             {
-                // Text not ending in "AM", "PM" or "00" is taken to be day/month form and is
+                // Text as long as the day/month form "dd/MM HH:mm" is taken to be that form and is
                 // rewritten with the current year. For example, "25/12 08:30" becomes "12/25
                 // 08:30", then "12/25 08:30:00", then "12/25/yyyy 08:30:00". The rewritten text
                 // stays in the field.
-                if ((timeOfReading.Substring(timeOfReading.Length - 2) != "AM") && (timeOfReading.Substring(timeOfReading.Length - 2) != "PM") && (timeOfReading.Substring(timeOfReading.Length - 2) != "00"))
+                if (timeOfReading.Length == "dd/MM HH:mm".Length)
                 {
                     // Convert DD/MM HH:mm to MM/DD HH:MM:SS
                     timeOfReading = timeOfReading.Substring(3, 2) + "/" + timeOfReading.Substring(0, 2) + timeOfReading.Substring(5);
