@@ -49,7 +49,7 @@ namespace WeightMonitor
                 if (bloodSugarItems != value)
                 {
                     bloodSugarItems = value;
-                    NotifyPropertyChanged("  BloodSugarItems");
+                    NotifyPropertyChanged("BloodSugarItems");
                 }
             }
         }
